@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// A rail with Pro 0 acts as a template that clones itself when write.abcd is set; clones fall and
+/// expire.
+/// </summary>
+public class ABCD : MonoBehaviour
+{
+    float noteY;
+    public float Yy;
+    float noteX;
+    int time = 0;
+    /// <summary>
+    /// Copies write.pro at creation, so clones made after a note spawn move while the first
+    /// template stays still.
+    /// </summary>
+    int Pro = write.pro;
+    int Pft = 5;
+    int Good = 5;
+
+    void Start()
+    {
+        noteX = gameObject.transform.position.x;
+        noteY = Yy + 40f;
+    }
+
+    void Update()
+    {
+        if (Pro == 0)
+        {
+            time--;
+            if (write.abcd > 0)
+            {
+                noteY = gameObject.transform.position.y;
+                noteX = gameObject.transform.position.x;
+                Instantiate(gameObject, new Vector3(noteX, noteY, 0), Quaternion.identity);
+                write.abcd = 0;
+            }
+        }
+        else
+        {
+            noteY -= 0.4f;
+            time++;
+        }
+
+        transform.position = new Vector2(noteX, noteY);
+        // Moving clones live 110 frames, so their lifetime depends on frame rate.
+        if (time >= 100 + Pft+Good)
+        {
+            // 销毁此物体
+            Destroy(gameObject);
+        }
+    }
+}
