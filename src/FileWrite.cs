@@ -24,9 +24,9 @@ public class FileWrite : MonoBehaviour
             // 将按键按下的时间追加到文件中
             AppendToFile(path, content);
         }
-        // After the first press startTime is above zero, so every later press lands here; both
-        // blocks never run in the same frame.
-        if (startTime > 0 && Input.GetKeyDown(KeyCode.Space))
+        // After the first press startTime is above zero, so every later press lands here; the
+        // else keeps both blocks from running in the same frame.
+        else if (startTime > 0 && Input.GetKeyDown(KeyCode.Space))
         {
             // 在指定文件中写入按键按下的时间
             double keyPressTime = (Time.time - startTime) * LS;

@@ -75,8 +75,9 @@ public class write : MonoBehaviour
         {
             // 读取下一个时间间隔和音符类型
             string[] parts = lines[currentIndex].Split(';');
-            // A bad line is not consumed here; the else branch below skips it instead.
-            if (parts.Length == 2 && double.TryParse(parts[0], out double interval) && int.TryParse(parts[1], out int noteType))
+            // A bad line is not consumed here; the else branch below skips it instead. A line
+            // reached by that skip waits until its time has come.
+            if (parts.Length == 2 && double.TryParse(parts[0], out double interval) && int.TryParse(parts[1], out int noteType) && interval <= currentTime)
             {
                 // 根据音符类型调用相应的设置函数
                 SetNoteType(noteType);
