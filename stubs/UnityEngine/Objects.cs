@@ -186,7 +186,8 @@ namespace UnityEngine
             }
 
             GameObject over = null;
-            if (Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit))
+            Camera camera = Camera.main;
+            if (camera != null && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out RaycastHit hit))
             {
                 over = hit.collider.gameObject;
             }
