@@ -1,6 +1,7 @@
 // The host's part for the scripts in src/: builds the scene, runs it at 60 frames a second on
 // the stand-in engine (stubs/UnityEngine) and plays the player's keyboard and mouse from an
-// input file. It re-implements no game logic.
+// input file. It re-implements no game logic. The scripts run in the player's locale (LC_ALL or
+// LANG); the input file and the shown lines write numbers with a period.
 // Usage: Example CHART INPUT [TIMES]
 using System;
 using System.Globalization;
@@ -39,7 +40,6 @@ class Program
 
     static void Main(string[] args)
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Screen.width = 800;
         Screen.height = 600;
 
@@ -126,10 +126,10 @@ class Program
                         Input.SetKey(Enum.Parse<KeyCode>(e[2]), e[1] == "down");
                         break;
                     case "mouse":
-                        Input.mousePosition = new Vector3(float.Parse(e[2]), float.Parse(e[3]), 0f);
+                        Input.mousePosition = new Vector3(float.Parse(e[2], CultureInfo.InvariantCulture), float.Parse(e[3], CultureInfo.InvariantCulture), 0f);
                         break;
                     case "slider":
-                        slider.value = float.Parse(e[2]);
+                        slider.value = float.Parse(e[2], CultureInfo.InvariantCulture);
                         break;
                     case "show":
                         show = true;
@@ -146,7 +146,7 @@ class Program
 
     static int FrameOf(string[] e)
     {
-        return (int)Math.Round(double.Parse(e[0]) * 60);
+        return (int)Math.Round(double.Parse(e[0], CultureInfo.InvariantCulture) * 60);
     }
 
     // One line an object: name, x, y, rotation about z, and what its components show.
@@ -157,11 +157,11 @@ class Program
         {
             Vector3 p = shown.transform.position;
             Quaternion r = shown.transform.rotation;
-            string line = string.Format("  {0} {1:F2} {2:F2} {3:F1}", shown.name, p.x, p.y, 2 * Math.Atan2(r.z, r.w) * 180 / Math.PI);
+            string line = string.Format(CultureInfo.InvariantCulture, "  {0} {1:F2} {2:F2} {3:F1}", shown.name, p.x, p.y, 2 * Math.Atan2(r.z, r.w) * 180 / Math.PI);
             foreach (Component c in shown.GetComponents<Component>())
             {
                 // A renderer clamps each colour component to 0..1.
-                line += c is SpriteRenderer s ? string.Format(" colour {0:F2} {1:F2} {2:F2} {3:F2}",
+                line += c is SpriteRenderer s ? string.Format(CultureInfo.InvariantCulture, " colour {0:F2} {1:F2} {2:F2} {3:F2}",
                     Math.Min(s.color.r, 1f), Math.Min(s.color.g, 1f), Math.Min(s.color.b, 1f), Math.Min(s.color.a, 1f)) : "";
                 line += c is Text t ? " text \"" + t.text + "\"" : "";
                 line += c is Canvas canvas ? (canvas.enabled ? " canvas on" : " canvas off") : "";

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Records Space presses as scaled elapsed times, one per line, appended to the score file so
@@ -19,7 +20,7 @@ public class FileWrite : MonoBehaviour
 
             // 在指定文件中写入按键按下的时间
             double keyPressTime = (Time.time - startTime) * LS;
-            string content = keyPressTime.ToString("F2");
+            string content = keyPressTime.ToString("F2", CultureInfo.InvariantCulture);
 
             // 将按键按下的时间追加到文件中
             AppendToFile(path, content);
@@ -30,7 +31,7 @@ public class FileWrite : MonoBehaviour
         {
             // 在指定文件中写入按键按下的时间
             double keyPressTime = (Time.time - startTime) * LS;
-            string content = keyPressTime.ToString("F2");
+            string content = keyPressTime.ToString("F2", CultureInfo.InvariantCulture);
 
             // 将按键按下的时间追加到文件中
             AppendToFile(path, content);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Drives note spawning from score lines of the form "time;type", where time is seconds since
@@ -43,7 +44,7 @@ public class write : MonoBehaviour
         // 读取第一个时间间隔和音符类型
         string[] parts = lines[currentIndex].Split(';');
         // The first line only sets nextTime; currentIndex stays 0 so ReadNextTime spawns it.
-        if (parts.Length == 2 && double.TryParse(parts[0], out double interval) && int.TryParse(parts[1], out int noteType))
+        if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double interval) && int.TryParse(parts[1], out int noteType))
         {
             nextTime = interval;
             currentTime = 0;
@@ -56,7 +57,8 @@ public class write : MonoBehaviour
         currentTime += Time.deltaTime;
 
         // 检查是否到达下一个时间点
-        if (currentTime >= nextTime)
+        // Every line whose time has come spawns in this frame; nextTime is -1 past the last line.
+        while (currentTime >= nextTime && currentIndex < lines.Length)
         {
             ReadNextTime();
         }
@@ -77,7 +79,7 @@ public class write : MonoBehaviour
             string[] parts = lines[currentIndex].Split(';');
             // A bad line is not consumed here; the else branch below skips it instead. A line
             // reached by that skip waits until its time has come.
-            if (parts.Length == 2 && double.TryParse(parts[0], out double interval) && int.TryParse(parts[1], out int noteType) && interval <= currentTime)
+            if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double interval) && int.TryParse(parts[1], out int noteType) && interval <= currentTime)
             {
                 // 根据音符类型调用相应的设置函数
                 SetNoteType(noteType);
@@ -94,7 +96,7 @@ public class write : MonoBehaviour
             // Times are absolute, not gaps: each line's first field is compared directly with
             // currentTime.
             string[] nextParts = lines[currentIndex].Split(';');
-            if (nextParts.Length == 2 && double.TryParse(nextParts[0], out double nextInterval) && int.TryParse(nextParts[1], out int nextNoteType))
+            if (nextParts.Length == 2 && double.TryParse(nextParts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double nextInterval) && int.TryParse(nextParts[1], out int nextNoteType))
             {
                 nextTime = nextInterval;
             }

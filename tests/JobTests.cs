@@ -25,12 +25,14 @@ public class JobTests
         return At(frame) + " down " + key + "\n" + At(frame) + " up " + key + "\n";
     }
 
-    static (string output, string score) Run(string chart, string input, string times = null)
+    // locale: the player's, as LC_ALL gives it.
+    static (string output, string score) Run(string chart, string input, string times = null, string locale = "C.UTF-8")
     {
         string dir = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(dir, "chart"), chart);
         File.WriteAllText(Path.Combine(dir, "input"), input);
         ProcessStartInfo start = new ProcessStartInfo("dotnet") { WorkingDirectory = dir, RedirectStandardOutput = true };
+        start.Environment["LC_ALL"] = locale;
         start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
         start.ArgumentList.Add("chart");
         start.ArgumentList.Add("input");
@@ -73,10 +75,12 @@ public class JobTests
         return float.Parse(words[Array.FindIndex(words, w => w.Contains('.')) + after], CultureInfo.InvariantCulture);
     }
 
-    [Fact]
-    public void PlayChart_SpawnsEachLinesNoteAndRailAtItsTime()
+    [Theory]
+    [InlineData("C.UTF-8")]
+    [InlineData("de_DE.UTF-8")]
+    public void PlayChart_SpawnsEachLinesNoteAndRailAtItsTime(string locale)
     {
-        string[][] shows = Shows(Run("1.0;1\n1.5;7\n", Click + "1 show\n1.5333 show\n2.85 show\n").output);
+        string[][] shows = Shows(Run("1.0;1\n1.5;7\n", Click + "1 show\n1.5333 show\n2.85 show\n", null, locale).output);
         Assert.Equal("Game 0.00 0.00 0.0 playing", Of(shows[1], "Game ").Single());
         Assert.Empty(NoteClones(shows[1]));
         Assert.Equal(new[] { "noteD(Clone) -4.00 24.60 0.0", "note2(Clone) 0.00 36.60 0.0" }, NoteClones(shows[2]));
@@ -188,11 +192,13 @@ public class JobTests
         Assert.EndsWith("colour 0.78 0.78 0.78 1.00", Of(shows[2], "StartButton").Single());
     }
 
-    [Fact]
-    public void FileWrite_EachSpacePressAppendsOneScaledTime()
+    [Theory]
+    [InlineData("C.UTF-8")]
+    [InlineData("de_DE.UTF-8")]
+    public void FileWrite_EachSpacePressAppendsOneScaledTime(string locale)
     {
         string input = "1 down Space\n1.1 up Space\n1.5 down Space\n1.6 up Space\n2 down Space\n";
-        Assert.Equal("0.00\n0.25\n0.50\n", Run("", input).score);
+        Assert.Equal("0.00\n0.25\n0.50\n", Run("", input, null, locale).score);
     }
 
     [Fact]
