@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A rail with Pro 0 acts as a template that clones itself when write.abcd is set; clones fall and
+/// A rail with noteCount 0 acts as a template that clones itself when write.abcd is set; clones fall and
 /// expire.
 /// </summary>
 public class ABCD : MonoBehaviour
@@ -11,10 +11,10 @@ public class ABCD : MonoBehaviour
     float noteX;
     int time = 0;
     /// <summary>
-    /// Copies write.pro at creation, so clones made after a note spawn move while the first
+    /// Copies write.noteCount at creation, so clones made after a note spawn move while the first
     /// template stays still.
     /// </summary>
-    int Pro = write.pro;
+    int noteCount = write.noteCount;
     int Pft = 5;
     int Good = 5;
 
@@ -26,7 +26,7 @@ public class ABCD : MonoBehaviour
 
     void Update()
     {
-        if (Pro == 0)
+        if (noteCount == 0)
         {
             time--;
             if (write.abcd > 0)

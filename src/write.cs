@@ -12,7 +12,7 @@ public class write : MonoBehaviour
     public float Oft = -1;
     bool Sound = true;
     private bool soundPlayed = false; // 标记音频是否已经播放过
-    public static int pro = 0;
+    public static int noteCount = 0;
     public static int abcd = 0;
     float noteY;
     float noteX;
@@ -136,7 +136,7 @@ public class write : MonoBehaviour
     void SetNoteObject(double num)
     {
         // Counts spawned notes and flags abcd so rail objects clone themselves once.
-        pro++;
+        noteCount++;
         noteY = 100f;
         noteX = 100f;
         abcd = 1;
