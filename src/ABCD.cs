@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A rail with noteCount 0 acts as a template that clones itself when write.abcd is set; clones fall and
-/// expire.
+/// A rail with noteCount 0 acts as a template that clones itself when write.spawnRail is set; clones
+/// fall and expire.
 /// </summary>
 public class ABCD : MonoBehaviour
 {
@@ -29,12 +29,12 @@ public class ABCD : MonoBehaviour
         if (noteCount == 0)
         {
             time--;
-            if (write.abcd > 0)
+            if (write.spawnRail > 0)
             {
                 noteY = gameObject.transform.position.y;
                 noteX = gameObject.transform.position.x;
                 Instantiate(gameObject, new Vector3(noteX, noteY, 0), Quaternion.identity);
-                write.abcd = 0;
+                write.spawnRail = 0;
             }
         }
         else

@@ -13,7 +13,7 @@ public class write : MonoBehaviour
     bool Sound = true;
     private bool soundPlayed = false; // 标记音频是否已经播放过
     public static int noteCount = 0;
-    public static int abcd = 0;
+    public static int spawnRail = 0;
     float noteY;
     float noteX;
     double start;
@@ -135,11 +135,11 @@ public class write : MonoBehaviour
 
     void SetNoteObject(double num)
     {
-        // Counts spawned notes and flags abcd so rail objects clone themselves once.
+        // Counts spawned notes and flags spawnRail so rail objects clone themselves once.
         noteCount++;
         noteY = 100f;
         noteX = 100f;
-        abcd = 1;
+        spawnRail = 1;
         // A random note repeating the last lane falls through to the reroll below; fixed notes
         // always spawn.
         if ((num == 1 && lastNote!= 1) || (num == 1 &&!isRandom))
