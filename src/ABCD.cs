@@ -15,8 +15,8 @@ public class ABCD : MonoBehaviour
     /// template stays still.
     /// </summary>
     int noteCount = write.noteCount;
-    int Pft = 5;
-    int Good = 5;
+    int perfectWindow = 5;
+    int goodWindow = 5;
 
     void Start()
     {
@@ -45,7 +45,7 @@ public class ABCD : MonoBehaviour
 
         transform.position = new Vector2(noteX, noteY);
         // Moving clones live 110 frames, so their lifetime depends on frame rate.
-        if (time >= 100 + Pft+Good)
+        if (time >= 100 + perfectWindow+goodWindow)
         {
             // 销毁此物体
             Destroy(gameObject);

@@ -13,8 +13,8 @@ public abstract class note : MonoBehaviour
     int time = 0;
     int ID;
     KeyCode key;
-    int Pft = 5;
-    int Good = 5;
+    int perfectWindow = 5;
+    int goodWindow = 5;
 
     protected note(int id, KeyCode key)
     {
@@ -37,16 +37,16 @@ public abstract class note : MonoBehaviour
         time++;
         transform.position = new Vector2(Xx, noteY);
 
-        if (time > 100 + Pft + Good)
+        if (time > 100 + perfectWindow + goodWindow)
         {
             pro.Miss++;
             pro.Combo = 0;
             Destroy(gameObject);
         }
-        // A press further off than Pft + Good frames leaves the note alone.
-        else if (Input.GetKeyDown(key) && time >= 100 - Pft - Good)
+        // A press further off than perfectWindow + goodWindow frames leaves the note alone.
+        else if (Input.GetKeyDown(key) && time >= 100 - perfectWindow - goodWindow)
         {
-            if (time >= 100 - Pft && time <= 100 + Pft)
+            if (time >= 100 - perfectWindow && time <= 100 + perfectWindow)
             {
                 pro.Pure();
             }
